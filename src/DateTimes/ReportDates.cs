@@ -90,15 +90,14 @@ namespace CodeEx.DateTimes
             set
             {
 
-                // The change event fires before the field is updated, so a handler reading the
-                // property sees the old time.
-                if (value.TimeOfDay != _startdate.TimeOfDay)
-                {
-                    OnValueChanged(Prop.ReportStartTime);
-                }
+                bool changed = value.TimeOfDay != _startdate.TimeOfDay;
                 // Only the time of day is taken from the value; the stored date part stays as it
                 // was.
                 _startdate = _startdate.Date + value.TimeOfDay;
+                if (changed)
+                {
+                    OnValueChanged(Prop.ReportStartTime);
+                }
             
             
             
@@ -111,12 +110,13 @@ namespace CodeEx.DateTimes
             { return _endDate; }
             set
             {
-                if (value.TimeOfDay != _endDate.TimeOfDay)
+                bool changed = value.TimeOfDay != _endDate.TimeOfDay;
+
+                _endDate = _endDate.Date + value.TimeOfDay;
+                if (changed)
                 {
                     OnValueChanged(Prop.ReportEndTime);
                 }
-
-                _endDate = _endDate.Date + value.TimeOfDay;
             
             
             
@@ -256,17 +256,17 @@ namespace CodeEx.DateTimes
                     RD._startdate = dtnow.Date.AddDays(daysadjustment - periodcount) + StartDateTime.TimeOfDay;
                     break;
                 case DateInterval.WeekOfYear:
-                    // Example: now Wednesday (3), start Monday (1) gives offset 2, added to the
+                    // Example: now Wednesday (3), start Monday (1) gives offset 2, taken off the
                     // day count.
-                    int daysoffset = ((int)dtnow.DayOfWeek - (int)StartDateTime.DayOfWeek);
-                    RD._startdate = dtnow.AddDays((7 * (0 - periodcount)) + daysoffset + daysadjustment) + StartDateTime.TimeOfDay;
+                    int daysoffset = ((int)dtnow.AddDays(daysadjustment).DayOfWeek - (int)StartDateTime.DayOfWeek + 7) % 7;
+                    RD._startdate = dtnow.Date.AddDays((7 * (0 - periodcount)) - daysoffset + daysadjustment) + StartDateTime.TimeOfDay;
                     break;
                 case DateInterval.Month:
                     // The Month case builds a date with StartDateTime.Day in the current month,
                     // which throws if that month is shorter.
-                    if (((dtnow.Day - StartDateTime.Day) - daysadjustment) < 0)
+                    if (((dtnow.Day - StartDateTime.Day) + daysadjustment) < 0)
                     {
-                        RD._startdate = (new DateTime(dtnow.Year, dtnow.Month, StartDateTime.Day) + StartDateTime.TimeOfDay).AddMonths(0 - periodcount + 1);
+                        RD._startdate = (new DateTime(dtnow.Year, dtnow.Month, StartDateTime.Day) + StartDateTime.TimeOfDay).AddMonths(0 - periodcount - 1);
                     }
                     else
                     {
@@ -301,15 +301,15 @@ namespace CodeEx.DateTimes
 
 
                 case DateInterval.WeekOfYear:
-                    int daysoffset = ((int)dtnow.DayOfWeek - (int)StartDateTime.DayOfWeek);
-                    RD._startdate = RD._startdate.AddDays(daysoffset);
+                    int daysoffset = ((int)RD._startdate.DayOfWeek - (int)StartDateTime.DayOfWeek + 7) % 7;
+                    RD._startdate = RD._startdate.AddDays(-daysoffset);
                     break;
                 case DateInterval.Month:
                     // Example: now the 10th, start day 15 gives offset -5; the date lands on the
                     // 15th and the month is stepped back by one.
-                    int MonthOffset = dtnow.Day - StartDateTime.Day;
+                    int MonthOffset = RD._startdate.Day - StartDateTime.Day;
 
-                    RD._startdate = new DateTime(dtnow.Year, dtnow.Month, dtnow.AddDays(0 - MonthOffset).Day) + StartDateTime.TimeOfDay;
+                    RD._startdate = new DateTime(RD._startdate.Year, RD._startdate.Month, RD._startdate.AddDays(0 - MonthOffset).Day) + StartDateTime.TimeOfDay;
                     if (MonthOffset < 0)
                     {
                         RD._startdate = RD._startdate.AddMonths(-1);

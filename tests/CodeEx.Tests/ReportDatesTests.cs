@@ -35,6 +35,19 @@ namespace CodeEx.Tests
         }
 
         [Fact]
+        public void TimeSettersStoreBeforeTheyRaise()
+        {
+            ReportDates rd = new ReportDates(D(12, 1, 9), D(12, 2, 9));
+            List<DateTime> seen = new List<DateTime>();
+            rd.PropertyChanged += (s, e) => seen.Add(e.PropertyName == "ReportStartTime" ? rd.ReportStartTime : rd.ReportEndTime);
+
+            rd.ReportStartTime = D(5, 5, 10, 30);
+            rd.ReportStartTime = D(6, 6, 10, 30);
+            rd.ReportEndTime = D(5, 5, 11, 45);
+            Assert.Equal(new[] { D(12, 1, 10, 30), D(12, 2, 11, 45) }, seen);
+        }
+
+        [Fact]
         public void RangeMovesAndResizes()
         {
             ReportDates rd = new ReportDates(D(3, 1, 9), D(3, 2, 9));
@@ -61,6 +74,16 @@ namespace CodeEx.Tests
             AssertRange(ReportDates.GetLastFullPeriod(monthAnchor, DateInterval.Month, D(12, 20, 10)), D(11, 15, 9), D(12, 15, 9));
             AssertRange(ReportDates.GetCurrentPeriod(monthAnchor, DateInterval.Day, D(12, 16, 8)), D(12, 15, 9), D(12, 16, 9));
             AssertRange(ReportDates.GetLastFullPeriod(monthAnchor, DateInterval.Day, D(12, 16, 10)), D(12, 15, 9), D(12, 16, 9));
+            AssertRange(ReportDates.GetLastFullPeriod(monthAnchor, DateInterval.Month, D(12, 10, 10)), D(10, 15, 9), D(11, 15, 9));
+            AssertRange(ReportDates.GetLastFullPeriod(monthAnchor, DateInterval.Month, D(12, 14, 8)), D(10, 15, 9), D(11, 15, 9));
+            AssertRange(ReportDates.GetCurrentPeriod(monthAnchor, DateInterval.Month, D(12, 15, 8)), D(11, 15, 9), D(12, 15, 9));
+
+            DateTime monday = D(12, 7, 9);
+            AssertRange(ReportDates.GetCurrentPeriod(monday, DateInterval.WeekOfYear, D(12, 16, 10)), D(12, 14, 9), D(12, 21, 9));
+            AssertRange(ReportDates.GetLastFullPeriod(monday, DateInterval.WeekOfYear, D(12, 16, 10)), D(12, 7, 9), D(12, 14, 9));
+            // Sunday, and Monday before the start time: still the week that began on the last Monday.
+            AssertRange(ReportDates.GetCurrentPeriod(monday, DateInterval.WeekOfYear, D(12, 20, 10)), D(12, 14, 9), D(12, 21, 9));
+            AssertRange(ReportDates.GetLastFullPeriod(monday, DateInterval.WeekOfYear, D(12, 21, 8)), D(12, 7, 9), D(12, 14, 9));
         }
 
         [Fact]
