@@ -103,15 +103,16 @@ namespace CodeEx.Columns
         public static string GetColNames(List<ColInfo> lst)
         {
             string s = "";
+            int i = 0;
             foreach (ColInfo ci in lst)
             {
                 s += ci.Caption;
-                // Compares by reference against the last item, so a ColInfo listed twice with the
-                // last one dropped its comma early; Getvalues counts by index instead.
-                if (ci != lst.Last())
+                // Counts by index, as Getvalues does, so a ColInfo listed twice keeps its comma.
+                if (i < lst.Count - 1)
                 {
                     s += ",";
                 }
+                i += 1;
             }
             return s;
         }

@@ -32,9 +32,9 @@ namespace CodeEx.DateTimes
         {
             DateTime dtnow = DateAndTime.Now;
             DateTime dtyesterday =StarttimeYesterday(dtnow, sc);
-            // Minutes since the start time yesterday; rounding to whole minutes keeps the block
-            // count stable.
-            long tsmins = (long)Math.Round((dtnow - dtyesterday).TotalMinutes);
+            // Whole minutes since the start time yesterday, counted down so roundedNow never
+            // lands after now.
+            long tsmins = (long)Math.Floor((dtnow - dtyesterday).TotalMinutes);
             int frequency = 1;
             // A frequency of zero or less is treated as one minute so the division below never
             // divides by zero.

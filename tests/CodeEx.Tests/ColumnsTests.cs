@@ -22,6 +22,8 @@ namespace CodeEx.Tests
         {
             List<ColInfo> cols = new List<ColInfo> { new ColInfo("10", "Name", "Customer"), new ColInfo("10", "Amount") };
             Assert.Equal("Customer,Amount", CSV.GetColNames(cols));
+            cols.Add(cols[1]);
+            Assert.Equal("Customer,Amount,Amount", CSV.GetColNames(cols));
         }
 
         [Fact]

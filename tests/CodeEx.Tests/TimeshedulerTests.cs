@@ -23,5 +23,15 @@ namespace CodeEx.Tests
             Assert.False(due);
             Assert.Equal(sc.StartTime.AddMinutes(30), next);
         }
+
+        [Fact]
+        public void BlockEndedSecondsAgoIsDueAtItsStart()
+        {
+            Schedule sc = new Schedule { StartTime = DateTime.Now.AddSeconds(20), RequestFrequency = 15, LastUploadDate = DateTime.Now.AddHours(-2) };
+            bool due = false;
+            DateTime next = Timesheduler.GetNextDateMinutes(sc, ref due, null);
+            Assert.True(due);
+            Assert.Equal(sc.StartTime.AddMinutes(-15), next);
+        }
     }
 }
