@@ -47,11 +47,11 @@ namespace CR.Emails.EmailCreator
     {
         private readonly IEmailserverSettings _Settings;
         private readonly BlockingCollection<KeyValuePair<Message, IMessagesentCompleteDelegate>> _Queue = new BlockingCollection<KeyValuePair<Message, IMessagesentCompleteDelegate>>();
+        private Thread _Sender;
 
         public EmailsCreatorwitQueue(IEmailserverSettings settings)
         {
             _Settings = settings;
-            new Thread(SendQueued) { IsBackground = true }.Start();
         }
 
         /// <summary>
@@ -84,9 +84,18 @@ namespace CR.Emails.EmailCreator
 
         /// <summary>
         /// Queues the message for the background thread, which sends in order and then tells frmdel.
+        /// The thread starts with the first queued message, so a creator that only sends at once has none.
         /// </summary>
         public void SendEmailAsync(Message msg, IMessagesentCompleteDelegate frmdel)
         {
+            lock (_Queue)
+            {
+                if (_Sender == null)
+                {
+                    _Sender = new Thread(SendQueued) { IsBackground = true };
+                    _Sender.Start();
+                }
+            }
             _Queue.Add(new KeyValuePair<Message, IMessagesentCompleteDelegate>(msg, frmdel));
         }
 
