@@ -128,7 +128,7 @@ namespace CodeEx.Columns
             int i = 0;
             foreach (ColInfo ci in lst)
             {
-                // A null value with no format string throws on ToString below.
+                // A null value with no format string gives an empty field.
                 o = wrapper.GetValue(ci.PropName, parobj);
 
                 if (!string.IsNullOrEmpty(ci.FormatString))
@@ -147,7 +147,7 @@ namespace CodeEx.Columns
                 }
                 else
                 {
-                    s += o.ToString();
+                    s += o?.ToString();
                 }
 
                 if (i < lst.Count - 1)

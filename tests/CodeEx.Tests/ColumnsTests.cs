@@ -38,6 +38,8 @@ namespace CodeEx.Tests
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             Row row = new Row { Name = "Ann", Amount = 12.5m, Due = new DateTime(2026, 12, 7) };
             Assert.Equal("Ann,12.50,07/12/2026", CSV.Getvalues(row, cols));
+            row.Name = null;
+            Assert.Equal(",12.50,07/12/2026", CSV.Getvalues(row, cols));
         }
     }
 }
