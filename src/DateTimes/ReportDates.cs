@@ -22,8 +22,6 @@ namespace CodeEx.DateTimes
         }
         public ReportDates(DateTime startdate, DateTime endDate)
         {
-            _startdate = new DateTime(1900, 1, 1);
-            _endDate = new DateTime(1900, 1, 1);
             _startdate = startdate;
             _endDate = endDate;
         }
